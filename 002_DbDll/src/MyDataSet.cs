@@ -1,0 +1,33 @@
+using System.Data;
+using System.Runtime.Serialization;
+
+namespace DbDll
+{
+/// <summary>
+/// Dataset that receives the publishers and titles tables loaded by Component1.
+/// </summary>
+public class MyDataSet :DataSet {
+    private MyHandler errorHandler;
+    public event MyHandler Error{
+        // Add and remove lock on the instance, so concurrent subscribers do not lose each other's
+        // handlers.
+        add{   lock(this){  errorHandler += value;  } }
+        remove{  lock(this){  errorHandler -= value;  } }
+    }
+    public MyDataSet() { InitializeClass(); }
+    protected MyDataSet(SerializationInfo info, StreamingContext context) {
+        InitializeClass();
+        // Restores serialized tables and rows on top of the defaults InitializeClass has just set.
+        if(info !=null){ try{ base.GetSerializationData(info, context); } catch{ } }
+    }
+    private void InitializeClass(){
+        this.DataSetName = "MyDataSet";
+        this.Namespace="http://www.tempuri.org/MyDataSet.xsd";
+        // Japanese culture governs sorting, comparison and expressions over string columns, and
+        // case differences count.
+        this.Locale = new System.Globalization.CultureInfo("ja");
+        this.CaseSensitive = true;
+        this.EnforceConstraints = true;
+    }//InitializeClass
+}//class MyDataSet
+}//namespace
