@@ -14,6 +14,7 @@ public class MyDataSet :DataSet {
         add{   lock(this){  errorHandler += value;  } }
         remove{  lock(this){  errorHandler -= value;  } }
     }
+    public DataTable titles{ get{ return this.Tables["titles"]; } }
     public MyDataSet() { InitializeClass(); }
     protected MyDataSet(SerializationInfo info, StreamingContext context) {
         InitializeClass();
@@ -28,6 +29,15 @@ public class MyDataSet :DataSet {
         this.Locale = new System.Globalization.CultureInfo("ja");
         this.CaseSensitive = true;
         this.EnforceConstraints = true;
+        // Component1 fills these tables; price is money, so a value that can't be converted fails.
+        DataTable publishers = this.Tables.Add("publishers");
+        publishers.Columns.Add("pub_id", typeof(string));
+        publishers.Columns.Add("pub_name", typeof(string));
+        DataTable titles = this.Tables.Add("titles");
+        titles.Columns.Add("pub_id", typeof(string));
+        titles.Columns.Add("title_id", typeof(string));
+        titles.Columns.Add("title", typeof(string));
+        titles.Columns.Add("price", typeof(decimal));
     }//InitializeClass
 }//class MyDataSet
 }//namespace
