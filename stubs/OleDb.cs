@@ -12,26 +12,11 @@ namespace System.Data.OleDb{
     }
 
     public class OleDbParameter{
-        // Held for the insert, update and delete commands, which nothing runs.
-        private readonly string parameterName, sourceColumn;
-        private readonly OleDbType oleDbType;
-        private readonly int size;
-        private readonly ParameterDirection direction;
-        private readonly DataRowVersion sourceVersion;
-        private readonly object value;
-
-        public OleDbParameter(string name, OleDbType dataType, int size, string srcColumn)
-            : this(name, dataType, size, ParameterDirection.Input, false, 0, 0, srcColumn, DataRowVersion.Current, null){
+        // Only the insert, update and delete commands take parameters, and nothing runs those.
+        public OleDbParameter(string name, OleDbType dataType, int size, string srcColumn){
         }
         public OleDbParameter(string parameterName, OleDbType dbType, int size, ParameterDirection direction, bool isNullable,
                               byte precision, byte scale, string srcColumn, DataRowVersion srcVersion, object value){
-            this.parameterName = parameterName;
-            this.oleDbType = dbType;
-            this.size = size;
-            this.direction = direction;
-            this.sourceColumn = srcColumn;
-            this.sourceVersion = srcVersion;
-            this.value = value;
         }
     }
 

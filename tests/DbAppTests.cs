@@ -80,7 +80,7 @@ public class DbAppTests{
     static void Execute(string sql, string word){
         using(NpgsqlConnection connection = new NpgsqlConnection("Host=localhost;Database=pubs;Username=sa"))
         using(NpgsqlCommand command = new NpgsqlCommand(sql, connection)){
-            command.Parameters.AddWithValue("word", (object)word ?? DBNull.Value);
+            if(word != null) command.Parameters.AddWithValue("word", word);
             connection.Open();
             command.ExecuteNonQuery();
         }
