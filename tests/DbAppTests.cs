@@ -40,6 +40,22 @@ public class DbAppTests{
     }
 
     [Fact]
+    public void DatabaseErrorRaisesErrorAndKeepsWhatLoaded(){
+        Execute("ALTER TABLE titles RENAME TO titles_away", null);
+        try{
+            string message = null;
+            Component1 comp = new Component1();
+            comp.Error += delegate(string msg){ message = msg; };
+            MyDataSet ds = new MyDataSet();
+            comp.Fill(ds);
+            Assert.Contains("titles", message);
+            Assert.Equal(3, ds.Tables["publishers"].Rows.Count);
+        }finally{
+            Execute("ALTER TABLE titles_away RENAME TO titles", null);
+        }
+    }
+
+    [Fact]
     public void FormShowsFirstPublisherAndItsTitles(){
         using(Form1 form = new Form1()){
             form.Show();

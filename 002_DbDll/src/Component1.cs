@@ -159,6 +159,10 @@ namespace DbDll{
             try{
               oleDbDataAdapter1.Fill(ds, "publishers");
               oleDbDataAdapter2.Fill(ds, "titles");
+            }catch(System.Data.Common.DbException ex){
+              // A database error, such as an unreachable server, reaches Error with its own message;
+              // a value that fails to convert has already been reported by FillError.
+              if(errorHandler != null) errorHandler(ex.Message);
             }catch{
             }
         }

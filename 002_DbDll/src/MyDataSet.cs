@@ -19,7 +19,7 @@ public class MyDataSet :DataSet {
     protected MyDataSet(SerializationInfo info, StreamingContext context) {
         InitializeClass();
         // Restores serialized tables and rows on top of the defaults InitializeClass has just set.
-        if(info !=null){ try{ base.GetSerializationData(info, context); } catch{ } }
+        if(info !=null){ base.GetSerializationData(info, context); }
     }
     private void InitializeClass(){
         this.DataSetName = "MyDataSet";
