@@ -8,7 +8,7 @@ using DbDll;
 using Npgsql;
 using Xunit;
 
-// Runs on the rows of 002_DbDll/pubs.sql, served by stubs/pubs-server; one class, so one test at a time.
+// Runs on the rows of DbDll/pubs.sql, served by stubs/pubs-server; one class, so one test at a time.
 public class DbAppTests{
     [Fact]
     public void FillLoadsEveryPublisherAndTitle(){
