@@ -6,5 +6,5 @@ namespace DbDll
     /// Carries a user-facing message text; Component1 passes Japanese text when a value fails
     /// to convert, and the database's own message when a fill fails.
     /// </summary>
-    public delegate void MyHandler(string S);
+    public delegate void MyHandler(string msg);
 }
